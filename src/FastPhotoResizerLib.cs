@@ -95,6 +95,7 @@ namespace FastPhotoResizerLib
             this.toolStripMenuItem6.Size = new System.Drawing.Size(152, 22);
             this.toolStripMenuItem6.Text = "300px";
             this.toolStripMenuItem6.Click += new System.EventHandler(toolStripMenuItem6_Click);
+            this.contextMenuStrip1.ResumeLayout(false);
 
         }
         #endregion

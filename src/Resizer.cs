@@ -13,7 +13,7 @@ namespace FastPhotoResizerLib
         {
             string TempFileName = Path.GetTempFileName();//создаем временный файл
             // Example: "C:\a\img.jpg" becomes "C:\a\img(resize).jpg" in the same folder.
-            string ResizeFileName = Path.GetDirectoryName(FileName) + "\\" + Path.GetFileNameWithoutExtension(FileName) + "(resize)" + Path.GetExtension(FileName);//сохраняем обработанный файл под именем img+(resize)
+            string ResizeFileName = Path.Combine(Path.GetDirectoryName(FileName), Path.GetFileNameWithoutExtension(FileName) + "(resize)" + Path.GetExtension(FileName));//сохраняем обработанный файл под именем img+(resize)
             // Image.FromFile keeps its source file locked, so the image is read from a temporary
             // copy and the original stays free.
             File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
