@@ -15,16 +15,15 @@ namespace FastPhotoResizerLib.Tests
             return new FastPhotoResizerLib().OpenMenu(selection);
         }
 
-        static string[] SizeItems(ContextMenuStrip strip)
+        static ToolStripItem[] SizeItems(ContextMenuStrip strip)
         {
             var resize = (ToolStripMenuItem)strip.Items[0];
-            return resize.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+            return resize.DropDownItems.Cast<ToolStripItem>().ToArray();
         }
 
         static void Click(ContextMenuStrip strip, string text)
         {
-            var resize = (ToolStripMenuItem)strip.Items[0];
-            resize.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+            SizeItems(strip).Single(i => i.Text == text).PerformClick();
         }
 
         static string Folder()
@@ -53,7 +52,7 @@ namespace FastPhotoResizerLib.Tests
         {
             var strip = OpenMenu("PHOTO.JPG", "notes.txt");
             Assert.Equal("Изменение размера", Assert.Single(strip.Items.Cast<ToolStripItem>()).Text);
-            Assert.Equal(new[] { "2500px", "1024px", "800px", "300px", "150px" }, SizeItems(strip));
+            Assert.Equal(new[] { "2500px", "1024px", "800px", "300px", "150px" }, SizeItems(strip).Select(i => i.Text));
 
             Assert.Null(OpenMenu("a.png", "b.txt"));
             Assert.Null(OpenMenu());
