@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using SharpShell.Attributes;
@@ -121,9 +122,9 @@ namespace FastPhotoResizerLib
 
         protected override ContextMenuStrip CreateMenu()
         {
-            // The selection is stored before the menu is built, so the click handlers later work
-            // on the paths that were selected when the menu opened.
-            this.Files = this.SelectedItemPaths;
+            // The .jpg paths of the selection are stored before the menu is built, so the click
+            // handlers later work on the photos that were selected when the menu opened.
+            this.Files = this.SelectedItemPaths.Where(p => Path.GetExtension(p).ToLower() == ".jpg").ToList();
             this.Init();
             return this.contextMenuStrip1;
         }

@@ -16,11 +16,23 @@ namespace FastPhotoResizerLib
             string ResizeFileName = Path.Combine(Path.GetDirectoryName(FileName), Path.GetFileNameWithoutExtension(FileName) + "(resize)" + Path.GetExtension(FileName));//сохраняем обработанный файл под именем img+(resize)
             // Image.FromFile keeps its source file locked, so the image is read from a temporary
             // copy and the original stays free.
-            File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
-            Bitmap Bmp = (Bitmap)Bitmap.FromFile(TempFileName).Clone();//создаем объект фото из временного файла
-            Size Dim = GetDimensions(MaxWidth, MaxHeight, ref Bmp);//размер получившегося фото
-            Bitmap Bmp2 = new Bitmap(Bmp, Dim);//создаем новое фото на основе фото и заданных размеров
-            Bmp2.Save(ResizeFileName, ImageFormat.Jpeg);//сохраняем под именем img+(resize)
+            // The images are disposed and the copy is deleted afterwards, even when loading fails.
+            try
+            {
+                File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
+                using (Image Img = Bitmap.FromFile(TempFileName))
+                using (Bitmap Copy = (Bitmap)Img.Clone())//создаем объект фото из временного файла
+                {
+                    Bitmap Bmp = Copy;
+                    Size Dim = GetDimensions(MaxWidth, MaxHeight, ref Bmp);//размер получившегося фото
+                    using (Bitmap Bmp2 = new Bitmap(Bmp, Dim))//создаем новое фото на основе фото и заданных размеров
+                        Bmp2.Save(ResizeFileName, ImageFormat.Jpeg);//сохраняем под именем img+(resize)
+                }
+            }
+            finally
+            {
+                File.Delete(TempFileName);
+            }
         }
 
         //рассчитывает новые размеры для картинки, так чтобы она помещалась в хитбокс 
@@ -55,15 +67,25 @@ namespace FastPhotoResizerLib
 
             string TempFileName = Path.GetTempFileName();//создаем временный файл
             string ResizeFileName = Path.GetDirectoryName(FileName) + "\\" + Path.GetFileNameWithoutExtension(FileName) + "(resize)" + Path.GetExtension(FileName);//сохраняем обработанный файл под именем img+(resize)
-            File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
-            Bitmap Bmp = (Bitmap)Bitmap.FromFile(TempFileName).Clone();//создаем объект фото из временного файла
+            try
+            {
+                File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
+                using (Image Img = Bitmap.FromFile(TempFileName))
+                using (Bitmap Copy = (Bitmap)Img.Clone())//создаем объект фото из временного файла
+                {
+                    Bitmap Bmp = Copy;
 
-
-            Size Dim = GetDimensions(Mpx, ref Bmp);//размер получившегося фото
-            // When the computed width is zero, nothing is saved.
-            if (Dim.Width == 0) return;
-            Bitmap Bmp2 = new Bitmap(Bmp, Dim);//создаем новое фото на основе фото и заданных размеров
-            Bmp2.Save(ResizeFileName, ImageFormat.Jpeg);//сохраняем под именем img+(resize)
+                    Size Dim = GetDimensions(Mpx, ref Bmp);//размер получившегося фото
+                    // When the computed width is zero, nothing is saved.
+                    if (Dim.Width == 0) return;
+                    using (Bitmap Bmp2 = new Bitmap(Bmp, Dim))//создаем новое фото на основе фото и заданных размеров
+                        Bmp2.Save(ResizeFileName, ImageFormat.Jpeg);//сохраняем под именем img+(resize)
+                }
+            }
+            finally
+            {
+                File.Delete(TempFileName);
+            }
         }
 
         //рассчитывает новые размеры для картинки исходя из заданного числа пикселей Mpx.
@@ -72,8 +94,9 @@ namespace FastPhotoResizerLib
             int h = Bmp.Height, w;
             w = Bmp.Width;
             // Example: 4000x3000 with Mpx 3000000 gives 12000000 / 3000000 = 4, whose square root
-            // is 2, so the result is 2000x1500. An Mpx of 0 throws DivideByZeroException.
-            double Ratio = Convert.ToDouble(Math.Sqrt((h*w)/Mpx));
+            // is 2, so the result is 2000x1500. The ratio is never below 1, so an image already
+            // within Mpx keeps its size. An Mpx of 0 gives 0x0.
+            double Ratio = Math.Max(1, Convert.ToDouble(Math.Sqrt((double)(h*w)/Mpx)));
             return new Size(Convert.ToInt32(w/ Ratio), Convert.ToInt32(h/ Ratio));
         }
     }

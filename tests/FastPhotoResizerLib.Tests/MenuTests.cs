@@ -62,9 +62,15 @@ namespace FastPhotoResizerLib.Tests
         public void PickedSizeWritesResizedPhotosBesideTheirOriginals()
         {
             string folder = Folder();
-            var strip = OpenMenu(Photo(folder, "a.jpg", 2000, 1500), Photo(folder, "B.JPG", 600, 900), Photo(folder, "small.jpg", 100, 80));
+            string notes = Path.Combine(folder, "notes.txt");
+            File.WriteAllText(notes, "not a photo");
+            var strip = OpenMenu(Photo(folder, "a.jpg", 2000, 1500), notes, Photo(folder, "B.JPG", 600, 900), Photo(folder, "small.jpg", 100, 80));
+            var tempFiles = Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp");
 
             Click(strip, "800px");
+
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "tmp*.tmp").Except(tempFiles));
+            Assert.False(File.Exists(Path.Combine(folder, "notes(resize).txt")));
 
             Assert.Equal(new Size(800, 600), SizeOf(Path.Combine(folder, "a(resize).jpg")));
             Assert.Equal(new Size(533, 800), SizeOf(Path.Combine(folder, "B(resize).JPG")));
