@@ -21,10 +21,9 @@ namespace FastPhotoResizerLib
             {
                 File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
                 using (Image Img = Bitmap.FromFile(TempFileName))
-                using (Bitmap Copy = (Bitmap)Img.Clone())//создаем объект фото из временного файла
+                using (Bitmap Bmp = (Bitmap)Img.Clone())//создаем объект фото из временного файла
                 {
-                    Bitmap Bmp = Copy;
-                    Size Dim = GetDimensions(MaxWidth, MaxHeight, ref Bmp);//размер получившегося фото
+                    Size Dim = GetDimensions(MaxWidth, MaxHeight, Bmp);//размер получившегося фото
                     using (Bitmap Bmp2 = new Bitmap(Bmp, Dim))//создаем новое фото на основе фото и заданных размеров
                         Bmp2.Save(ResizeFileName, ImageFormat.Jpeg);//сохраняем под именем img+(resize)
                 }
@@ -36,7 +35,7 @@ namespace FastPhotoResizerLib
         }
 
         //рассчитывает новые размеры для картинки, так чтобы она помещалась в хитбокс 
-        public static Size GetDimensions(int MaxWidth, int MaxHeight, ref Bitmap Bmp)
+        public static Size GetDimensions(int MaxWidth, int MaxHeight, Bitmap Bmp)
         {
             int h = Bmp.Height, w;
 
@@ -71,11 +70,9 @@ namespace FastPhotoResizerLib
             {
                 File.Copy(FileName, TempFileName, true);//копируем обработанный файл в временный для его редактирования
                 using (Image Img = Bitmap.FromFile(TempFileName))
-                using (Bitmap Copy = (Bitmap)Img.Clone())//создаем объект фото из временного файла
+                using (Bitmap Bmp = (Bitmap)Img.Clone())//создаем объект фото из временного файла
                 {
-                    Bitmap Bmp = Copy;
-
-                    Size Dim = GetDimensions(Mpx, ref Bmp);//размер получившегося фото
+                    Size Dim = GetDimensions(Mpx, Bmp);//размер получившегося фото
                     // When the computed width is zero, nothing is saved.
                     if (Dim.Width == 0) return;
                     using (Bitmap Bmp2 = new Bitmap(Bmp, Dim))//создаем новое фото на основе фото и заданных размеров
@@ -89,14 +86,14 @@ namespace FastPhotoResizerLib
         }
 
         //рассчитывает новые размеры для картинки исходя из заданного числа пикселей Mpx.
-        public static Size GetDimensions(int Mpx, ref Bitmap Bmp)
+        public static Size GetDimensions(int Mpx, Bitmap Bmp)
         {
             int h = Bmp.Height, w;
             w = Bmp.Width;
             // Example: 4000x3000 with Mpx 3000000 gives 12000000 / 3000000 = 4, whose square root
             // is 2, so the result is 2000x1500. The ratio is never below 1, so an image already
             // within Mpx keeps its size. An Mpx of 0 gives 0x0.
-            double Ratio = Math.Max(1, Convert.ToDouble(Math.Sqrt((double)(h*w)/Mpx)));
+            double Ratio = Math.Max(1, Math.Sqrt((double)(h*w)/Mpx));
             return new Size(Convert.ToInt32(w/ Ratio), Convert.ToInt32(h/ Ratio));
         }
     }
