@@ -20,11 +20,11 @@ namespace FastPhotoResizerLib
         #region Contextmenu
         ContextMenuStrip contextMenuStrip1;
         ToolStripMenuItem resizeToolStripMenuItem;
-        ToolStripMenuItem toolStripMenuItem2;
-        ToolStripMenuItem toolStripMenuItem3;
-        ToolStripMenuItem toolStripMenuItem4;
-        ToolStripMenuItem toolStripMenuItem5;
-        ToolStripMenuItem toolStripMenuItem6;
+        ToolStripMenuItem size1024ToolStripMenuItem;
+        ToolStripMenuItem size800ToolStripMenuItem;
+        ToolStripMenuItem size2500ToolStripMenuItem;
+        ToolStripMenuItem size150ToolStripMenuItem;
+        ToolStripMenuItem size300ToolStripMenuItem;
         List<string> files;
         /// <summary>
         /// Builds the menu tree fresh on each call. Each size item's Click handler resizes every
@@ -34,11 +34,11 @@ namespace FastPhotoResizerLib
         {
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip();
             this.resizeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem5 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem6 = new System.Windows.Forms.ToolStripMenuItem();
+            this.size2500ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.size1024ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.size800ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.size150ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.size300ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuStrip1.SuspendLayout();
             // 
             // contextMenuStrip1
@@ -51,51 +51,51 @@ namespace FastPhotoResizerLib
             // resizeToolStripMenuItem
             // 
             this.resizeToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem4,
-            this.toolStripMenuItem2,
-            this.toolStripMenuItem3,
-            this.toolStripMenuItem6,
-            this.toolStripMenuItem5});
+            this.size2500ToolStripMenuItem,
+            this.size1024ToolStripMenuItem,
+            this.size800ToolStripMenuItem,
+            this.size300ToolStripMenuItem,
+            this.size150ToolStripMenuItem});
             this.resizeToolStripMenuItem.Name = "resizeToolStripMenuItem";
             this.resizeToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
             this.resizeToolStripMenuItem.Text = "Изменение размера";
             // 
-            // toolStripMenuItem4
+            // size2500ToolStripMenuItem
             // 
-            this.toolStripMenuItem4.Name = "toolStripMenuItem4";
-            this.toolStripMenuItem4.Size = new System.Drawing.Size(152, 22);
-            this.toolStripMenuItem4.Text = "2500px";
+            this.size2500ToolStripMenuItem.Name = "toolStripMenuItem4";
+            this.size2500ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.size2500ToolStripMenuItem.Text = "2500px";
             // Each handler passes the same value as maximum width and height, so the longer edge
             // of each photo is capped at that size.
-            this.toolStripMenuItem4.Click += new System.EventHandler(this.toolStripMenuItem4_Click);
+            this.size2500ToolStripMenuItem.Click += new System.EventHandler(this.size2500ToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem2
+            // size1024ToolStripMenuItem
             // 
-            this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-            this.toolStripMenuItem2.Size = new System.Drawing.Size(152, 22);
-            this.toolStripMenuItem2.Text = "1024px";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.size1024ToolStripMenuItem.Name = "toolStripMenuItem2";
+            this.size1024ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.size1024ToolStripMenuItem.Text = "1024px";
+            this.size1024ToolStripMenuItem.Click += new System.EventHandler(this.size1024ToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem3
+            // size800ToolStripMenuItem
             // 
-            this.toolStripMenuItem3.Name = "toolStripMenuItem3";
-            this.toolStripMenuItem3.Size = new System.Drawing.Size(152, 22);
-            this.toolStripMenuItem3.Text = "800px";
-            this.toolStripMenuItem3.Click += new System.EventHandler(this.toolStripMenuItem3_Click);
+            this.size800ToolStripMenuItem.Name = "toolStripMenuItem3";
+            this.size800ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.size800ToolStripMenuItem.Text = "800px";
+            this.size800ToolStripMenuItem.Click += new System.EventHandler(this.size800ToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem5
+            // size150ToolStripMenuItem
             // 
-            this.toolStripMenuItem5.Name = "toolStripMenuItem5";
-            this.toolStripMenuItem5.Size = new System.Drawing.Size(152, 22);
-            this.toolStripMenuItem5.Text = "150px";
-            this.toolStripMenuItem5.Click += new System.EventHandler(this.toolStripMenuItem5_Click);
+            this.size150ToolStripMenuItem.Name = "toolStripMenuItem5";
+            this.size150ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.size150ToolStripMenuItem.Text = "150px";
+            this.size150ToolStripMenuItem.Click += new System.EventHandler(this.size150ToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem6
+            // size300ToolStripMenuItem
             // 
-            this.toolStripMenuItem6.Name = "toolStripMenuItem5";
-            this.toolStripMenuItem6.Size = new System.Drawing.Size(152, 22);
-            this.toolStripMenuItem6.Text = "300px";
-            this.toolStripMenuItem6.Click += new System.EventHandler(toolStripMenuItem6_Click);
+            this.size300ToolStripMenuItem.Name = "toolStripMenuItem5";
+            this.size300ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.size300ToolStripMenuItem.Text = "300px";
+            this.size300ToolStripMenuItem.Click += new System.EventHandler(size300ToolStripMenuItem_Click);
             this.contextMenuStrip1.ResumeLayout(false);
 
         }
@@ -139,7 +139,7 @@ namespace FastPhotoResizerLib
         /// Files are processed one by one on the calling thread. An exception from one file stops
         /// the rest of the loop.
         /// </summary>
-        private void toolStripMenuItem4_Click(object sender, EventArgs e)
+        private void size2500ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             foreach (var item in this.files)
             {
@@ -147,7 +147,7 @@ namespace FastPhotoResizerLib
             }
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void size1024ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             foreach (var item in this.files)
             {
@@ -155,7 +155,7 @@ namespace FastPhotoResizerLib
             }
         }
 
-        private void toolStripMenuItem3_Click(object sender, EventArgs e)
+        private void size800ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             foreach (var item in this.files)
             {
@@ -163,14 +163,14 @@ namespace FastPhotoResizerLib
             }
         }
 
-        private void toolStripMenuItem5_Click(object sender, EventArgs e)
+        private void size150ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             foreach (var item in this.files)
             {
                 resizer.ResizeImage(150, 150, item);
             }
         }
-        private void toolStripMenuItem6_Click(object sender, EventArgs e)
+        private void size300ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             foreach (var item in this.files)
             {
